@@ -108,6 +108,7 @@ public class Ads : MonoBehaviour
 	    
 	    //Playhaven
 	    Playhaven.init(PHandroidAppToken, PHandroidAppSecret, null);
+	    Playhaven.contentRequestFailedEvent += contentRequestFailedEvent;
 	    
 	    // This polls once per _yieldTime (1 s) until Unity Ads is ready, giving up once more than
 	    // timeout (15 s) has passed since level load. Nothing waits on this loop; it only delays
