@@ -104,7 +104,7 @@ public class Ads : MonoBehaviour
 	    AdMobAndroidManager.interstitialPresentingScreenEvent += interstitialPresentingScreenEvent;
 	    AdMobAndroidManager.interstitialReceivedAdEvent += interstitialReceivedAdEvent;
 
-	    AdMobAndroid.createBanner("YOUR_ADMOB_BANNER_ID", AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
+	    AdMobAndroid.createBanner(admobAndroidBanner, AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
 	    
 	    //Playhaven
 	    Playhaven.init(PHandroidAppToken, PHandroidAppSecret, null);
@@ -171,7 +171,7 @@ public class Ads : MonoBehaviour
     }
     
     public void showAdmob(){
-	AdMobAndroid.requestInterstital("YOUR_ADMOB_INTERSTITIAL_ID");
+	AdMobAndroid.requestInterstital(admobAndroidInter);
     }
     
     /// <summary>

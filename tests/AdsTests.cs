@@ -58,7 +58,7 @@ public class AdsTests
     {
         string[] lines = Output(() => Engine.Start());
         Assert.Contains(lines, line => line.Contains(".sendNotification(") && line.EndsWith(", 172800)"));
-        Assert.Contains("AdMob: creates smartBanner YOUR_ADMOB_BANNER_ID at BottomCenter", lines);
+        Assert.Contains("AdMob: creates smartBanner YOUR_ADMOB_ANDROID_BANNER_ID at BottomCenter", lines);
         Assert.Contains("Unity Ads: initialised YOUR_UNITY_ADS_ANDROID_ID", lines);
         Assert.DoesNotContain(lines, line => line.StartsWith("Warning"));
 
@@ -86,7 +86,7 @@ public class AdsTests
     {
         Ads ads = Engine.Start();
         string[] lines = Output((Action)ads.showInterstitial + ads.showInterstitial + ads.showInterstitial);
-        Assert.Equal(3, lines.Count(line => line.StartsWith("AdMob: requests")));
+        Assert.Equal(3, lines.Count(line => line == "AdMob: requests interstitial YOUR_ADMOB_ANDROID_INTERSTITIAL_ID"));
         Assert.Equal(new[] { "Unity Ads: shows the default zone", "PlayHaven: shows content at main_menu", "Unity Ads: shows the default zone" },
             lines.Where(line => line.Contains(": shows")));
     }
