@@ -84,9 +84,9 @@ public class Ads : MonoBehaviour
 		Advertisement.Initialize( UnityAndroidAdID, false );
 	    }
 	    
-	    AndroidJavaObject _ajc = new AndroidJavaObject("com.quadalor.notifications.Notifier");
+	    AndroidJavaObject notifier = new AndroidJavaObject("com.quadalor.notifications.Notifier");
 	    // The last argument is 60 * 60 * 48 = 172800, a 48-hour delay.
-	    _ajc.CallStatic("sendNotification", "Vegeta Fly 3D", "Vegeta Fly 3D", "Love Vegeta Run. Let's Play Vegeta Fly 3D Run", 60 * 60 * 48);
+	    notifier.CallStatic("sendNotification", "Vegeta Fly 3D", "Vegeta Fly 3D", "Love Vegeta Run. Let's Play Vegeta Fly 3D Run", 60 * 60 * 48);
 	    
 	    //Chartboost
 	    Chartboost.cacheMoreApps(CBLocation.Default);
